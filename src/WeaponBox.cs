@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class WeaponBox : MonoBehaviour
+{
+	public	string	shotPrefab = "FireShoot1";
+
+	// ------------------ SOUND --------------------------
+	public	void	playSound()
+	{
+		if(GetComponent<AudioSource>()){
+			GetComponent<AudioSource>().Play();
+		}
+	}
+}
