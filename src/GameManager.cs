@@ -178,11 +178,11 @@ internal class GameManager
 				if (i == levelList.GetUpperBound(0)) continue;
 				int premium = PlayerPrefs.GetInt ("PREMIUM", 0);
 				if ((ModesManager.Instance.gameMode == ModesManager.GameMode.Premium) || 
-				    ((SaveManager.Instance.CurrentLevel < 6) && (ModesManager.Instance.gameMode == ModesManager.GameMode.Standart)) || 
+				    ((SaveManager.Instance.CurrentLevel < 6) && (ModesManager.Instance.gameMode == ModesManager.GameMode.Free)) || 
 				    (premium == 1))
 				{
 					Application.LoadLevel(levelList[i + 1, 0]);
-				} else if ((SaveManager.Instance.CurrentLevel >= 6) && (ModesManager.Instance.gameMode == ModesManager.GameMode.Standart) && (premium != 1))
+				} else if ((SaveManager.Instance.CurrentLevel >= 6) && (ModesManager.Instance.gameMode == ModesManager.GameMode.Free) && (premium != 1))
 				{
 					Application.LoadLevel("BuyPremium");
 				}
@@ -281,11 +281,11 @@ internal class GameManager
 	public void loadState()
 	{
 		int premium = PlayerPrefs.GetInt ("PREMIUM", 0);
-		if (ModesManager.Instance.gameMode == ModesManager.GameMode.Standart) LiveCount = 2;
+		if (ModesManager.Instance.gameMode == ModesManager.GameMode.Free) LiveCount = 2;
 		if ((ModesManager.Instance.gameMode == ModesManager.GameMode.Premium) || (premium == 1)) LiveCount = 3;
 		if (LiveCount <= -1)
 		{
-			if (ModesManager.Instance.gameMode == ModesManager.GameMode.Standart) LiveCount = 2;
+			if (ModesManager.Instance.gameMode == ModesManager.GameMode.Free) LiveCount = 2;
 			if ((ModesManager.Instance.gameMode == ModesManager.GameMode.Premium) || (premium == 1)) LiveCount = 3;
 		}
 		score = 0;

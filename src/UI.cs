@@ -232,7 +232,7 @@ public class UI : MonoBehaviour
 			EscapeBlock = false;
 		}
 		
-		if(ModesManager.Instance.gameMode == ModesManager.GameMode.Default) {
+		if(ModesManager.Instance.gameMode == ModesManager.GameMode.Free) {
 			if(isShow) {
 				BuyPremium.Instance.BuyWindowShow(true);
 			} else {
@@ -335,7 +335,7 @@ public class UI : MonoBehaviour
 		curLives = GameManager.Instance.LiveCount + 1;
 
 		// Neither mode matched leaves maxLives at its previous value.
-		if(ModesManager.Instance.gameMode == ModesManager.GameMode.Default) {
+		if(ModesManager.Instance.gameMode == ModesManager.GameMode.Free) {
 			maxLives = 3;
 		}
 		if(ModesManager.Instance.gameMode == ModesManager.GameMode.Premium) {
