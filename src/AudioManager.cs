@@ -273,6 +273,8 @@ public class AudioManager : MonoBehaviour
 
     public void changeAudioLevel() 
     {
-
+        AudioListener.volume = scrollbar.value;
+        PlayerPrefs.SetFloat("VolumeLevel", AudioListener.volume);
+        PlayerPrefs.Save();
     }
 }

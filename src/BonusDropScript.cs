@@ -25,8 +25,8 @@ public class BonusDropScript : MonoBehaviour
         int godOfRandomBoxDrop = UnityEngine.Random.Range(0, 100);
         if (godOfRandomBoxDrop < 20)
         {
-            // Integer Random.Range excludes its upper bound, so this yields 0 or 1.
-            int godOfRandomBox = UnityEngine.Random.Range(0, 2);
+            // Integer Random.Range excludes its upper bound, so this yields 0, 1 or 2.
+            int godOfRandomBox = UnityEngine.Random.Range(0, 3);
             // Exceptions while creating a health box, such as an unassigned prefab, are swallowed
             // so the caller carries on.
             try
@@ -54,8 +54,8 @@ public class BonusDropScript : MonoBehaviour
         } else 
         if ((godOfRandomBoxDrop >= 20) && (godOfRandomBoxDrop < 40))
         {
-            // Yields 0 to 3.
-            int godOfRandomBox = UnityEngine.Random.Range(0, 4);
+            // Yields 0 to 4.
+            int godOfRandomBox = UnityEngine.Random.Range(0, 5);
             if (godOfRandomBox == 0)
             {
                 Transform bnous = (Transform) Instantiate(weaponBox_1);

@@ -17,6 +17,8 @@ public class Health : MonoBehaviour
         Player = GameObject.Find("Player");
         default_hp = Player.GetComponent<Controller>().default_hp;
         default_live = Player.GetComponent<Controller>().default_live;
+        hp = default_hp;
+        live_count = default_live;
     }
 
     void Update()

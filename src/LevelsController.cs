@@ -181,7 +181,7 @@ public class LevelsController : MonoBehaviour
 
 	/// <summary>
 	/// Walks icons from index 1; isLevelOpen must be at least as long as LevelsIcons, and indexes
-	/// 5, 10 and 15 must exist for the art choice.
+	/// 6, 11 and 16 must exist for the art choice.
 	/// </summary>
 	private void OpennessOfLevels()
 	{
@@ -203,15 +203,15 @@ public class LevelsController : MonoBehaviour
 			
 			// Background art follows the furthest group reached: stage 16 open shows the fourth
 			// art, stage 11 the third, stage 6 the second.
-			if (isLevelOpen[15] == 1)
+			if (isLevelOpen[16] == 1)
 			{
 				ArtImage.sprite = ArtImage4;
 			}
-			else if (isLevelOpen[10] == 1)
+			else if (isLevelOpen[11] == 1)
 			{
 				ArtImage.sprite = ArtImage3;
 			}
-			else if (isLevelOpen[5] == 1)
+			else if (isLevelOpen[6] == 1)
 			{
 				ArtImage.sprite = ArtImage2;
 			}

@@ -98,7 +98,7 @@ public class Miniboss_2_airship : MonoBehaviour {
 		void changeDirection () {
 
 
-		int direction = Random.Range (1, 8);
+		int direction = Random.Range (1, 9);
 		if (direction == 1) {
 			moveToX = 0;
 			moveToY = 1;

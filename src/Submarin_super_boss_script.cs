@@ -168,9 +168,9 @@ public class Submarin_super_boss_script : MonoBehaviour {
 	}
 	void changeDirection ()
 	{
-		// Random.Range(1,8) yields 1..7. Diagonal steps move about 1.41 × speed because the vector
+		// Random.Range(1,9) yields 1..8. Diagonal steps move about 1.41 × speed because the vector
 		// is not normalised.
-		int rand=Random.Range(1,8);
+		int rand=Random.Range(1,9);
 		
 		if(rand==1)
 		{

@@ -411,7 +411,7 @@ public class UI : MonoBehaviour
 	/// </summary>
 	public string getLabel(string curLabel)
 	{
-		int lab =Random.Range(1,5); 
+		int lab =Random.Range(1,6); 
 		
 		if(curLabel=="win")
 		{
@@ -449,7 +449,7 @@ public class UI : MonoBehaviour
 	/// </summary>
 	public string getDesc(string reason)
 	{
-		int lab =Random.Range(1,5); 
+		int lab =Random.Range(1,6); 
 		
 		if(reason=="win") // первая ветка навигации: всегда - win или defeat
 		{

@@ -67,9 +67,9 @@ public class boss_move_script : MonoBehaviour {
 	/// Changes the direction.
 	/// </summary>
 	private void changeDirection(){
-		// Integer Range gives 1 to 7. Diagonal moves go at speed on both axes, about 1.41 times
+		// Integer Range gives 1 to 8. Diagonal moves go at speed on both axes, about 1.41 times
 		// faster than straight ones.
-		int randomMove = UnityEngine.Random.Range(1, 8);
+		int randomMove = UnityEngine.Random.Range(1, 9);
 		if(randomMove == 1){
 			moveToX = 0;
 			moveToY = 1;

@@ -10,7 +10,7 @@ public class cloud_light_script : MonoBehaviour {
 	/// Start this instance.
 	/// </summary>
 	void Start () {
-		// Removes only this component after timeToDestroy seconds; the GameObject stays.
-		Destroy (this, timeToDestroy);
+		// Removes the cloud light after timeToDestroy seconds.
+		Destroy (gameObject, timeToDestroy);
 	}
 }

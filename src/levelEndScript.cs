@@ -7,7 +7,7 @@ public class levelEndScript : MonoBehaviour {
 	private float alpha = 0;
 	
 		void Start () {
-		
+			colorChange = GetComponent<SpriteRenderer>();
 	}
 
 		void Update () {

@@ -114,7 +114,7 @@ public class miniboss_1_car : MonoBehaviour {
 		
 		// Each direction is a unit axis step or a diagonal step, and diagonals are about 1.41
 		// times faster.
-		int direction = Random.Range (1, 8);
+		int direction = Random.Range (1, 9);
 		if (direction == 1) {
 			moveToX = 0;
 			moveToY = 1;

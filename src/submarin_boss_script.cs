@@ -133,12 +133,12 @@ public class submarin_boss_script : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Integer Random.Range excludes 8, so values run 1 to 7. Diagonals are not normalised:
+		/// Integer Random.Range excludes 9, so values run 1 to 8. Diagonals are not normalised:
 		/// (1,1) at speed 5 covers about 7.07 units per second.
 		/// </summary>
 		void changeDirection()
 	    {
-				int randomDirection = Random.Range(1, 8);
+				int randomDirection = Random.Range(1, 9);
 				if (randomDirection == 1)
 				{
 						moveToX = 0;

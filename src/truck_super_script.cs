@@ -94,7 +94,7 @@ public class truck_super_script : MonoBehaviour
 
 		void changeDirection()
 	    {
-				int randomDirection = Random.Range(1, 8);
+				int randomDirection = Random.Range(1, 9);
 				if (randomDirection == 1)
 				{
 						moveToX = 0;

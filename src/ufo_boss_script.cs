@@ -83,11 +83,11 @@ public class ufo_boss_script : MonoBehaviour
 		}
 
 		/// <summary>
-		/// Integer Random.Range excludes 8, so values run 1 to 7.
+		/// Integer Random.Range excludes 9, so values run 1 to 8.
 		/// </summary>
 		void changeDirection()
 	    {
-				int randomDirection = Random.Range(1, 8);
+				int randomDirection = Random.Range(1, 9);
 				if (randomDirection == 1)
 				{
 						moveToX = 0;

@@ -162,7 +162,7 @@ public class ufo_super_script : MonoBehaviour
 
 		void changeDirection()
 	    {
-				int randomDirection = Random.Range(1, 8);
+				int randomDirection = Random.Range(1, 9);
 				if (randomDirection == 1)
 				{
 						moveToX = 0;
