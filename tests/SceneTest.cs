@@ -23,6 +23,12 @@ public abstract class SceneTest : IDisposable
         game.actualWeapon = game.defaultWeapon;
         SaveManager.Instance.isLevelDone = new int[21];
         LanguageManager.Instance.ChangeLanguage("en");
+        GooglePlay.Instance.increments.Clear();
+        GooglePlay.Instance.unlocked.Clear();
+        BuyPremium.Instance.windowShown = false;
+        AdMobPlugin.Instance.visible = false;
+        UnityEngine.Advertisements.Advertisement.gameId = null;
+        UnityEngine.Advertisements.Advertisement.shown = 0;
     }
 
     public void Dispose() { Engine.Reset(); }
