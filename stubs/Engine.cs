@@ -71,7 +71,7 @@ namespace UnityEngine
             frameCount++;
             AwakeQueued();
             foreach (MonoBehaviour b in Behaviours())
-                if (!b.started && Runs(b))
+                if (!b.started && b.awoken && Runs(b))
                 {
                     b.started = true;
                     Call(b, "Start", null, false);
@@ -205,6 +205,7 @@ namespace UnityEngine
                     c.awoken = true;
                     if (c is MonoBehaviour b) Call(b, "Awake", null, false);
                 }
+            foreach (Transform child in go.transform.children.ToArray()) AwakeObject(child.go);
         }
 
         private static IEnumerable<MonoBehaviour> Behaviours()
