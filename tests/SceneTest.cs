@@ -1,6 +1,8 @@
+using System.Linq;
 using System;
 using SmartLocalization;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -91,6 +93,58 @@ public abstract class SceneTest : IDisposable
         health.isEnemy = false;
         Make("PlayerWeapon", "Untagged", x, y + 0.6f, ship).AddComponent<WeaponScript>();
         return health;
+    }
+
+    protected static T W<T>(string name) where T : Component, new() { return Make(name).AddComponent<T>(); }
+
+    /// <summary>A selectable with its image.</summary>
+    protected static T Widget<T>(string name) where T : Component, new() { return W<Image>(name).gameObject.AddComponent<T>(); }
+
+    protected static AudioSource Source(string name, float clip) { return Fill(W<AudioSource>(name), clip); }
+
+    /// <summary>Fills the public widget, sound, clip, sprite and object fields, as the editor would.</summary>
+    protected static T Fill<T>(T script, float clip = 3) where T : Component
+    {
+        foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+        {
+            object value = f.FieldType.Name switch
+            {
+                "Text" => W<Text>(f.Name),
+                "Image" => W<Image>(f.Name),
+                "Image[]" => Enumerable.Range(0, 5).Select(i => W<Image>("Heart")).ToArray(),
+                "Button" => Widget<Button>(f.Name),
+                "Scrollbar" => Widget<Scrollbar>(f.Name),
+                "AudioSource" => Source(f.Name, clip),
+                "AudioClip" => new AudioClip(f.Name, clip),
+                "Sprite" => new Sprite(),
+                "GameObject" => Make(f.Name),
+                _ => null
+            };
+            if (value != null) f.SetValue(script, value);
+        }
+        return script;
+    }
+
+    protected static LoadScreen Loading()
+    {
+        return Fill(W<Canvas>("LoadScreen").gameObject.AddComponent<LoadScreen>());
+    }
+
+    /// <summary>A stage with the HUD, loading screen, music, ship, death sprites and the prefabs they load.</summary>
+    protected static LoadScreen HudStage()
+    {
+        ShotPrefab("FireShoot1");
+        foreach (string bonus in new[] { "HealthBox", "WeaponBox" }) Engine.RegisterPrefab(bonus, Make(bonus));
+        Stage();
+        W<SystemFunction>("System");
+        W<AudioManager>("Music").tag = "AudioManager";
+        LoadScreen loading = Loading();
+        Fill(W<UI>("UI"));
+        Player();
+        foreach (string tag in new[] { "playerHead", "HealthBar", "PlayerDeath" })
+            Make(tag, tag).AddComponent<SpriteRenderer>().enabled = tag != "PlayerDeath";
+        GameObject.FindWithTag("PlayerDeath").AddComponent<Animator>();
+        return loading;
     }
 
     /// <summary>Holds the pointer over a world point of the stage's camera view.</summary>
