@@ -112,6 +112,19 @@ public class HudTests : SceneTest
     }
 
     [Fact]
+    public void WinAndDefeatLabelsAndDescriptionsDrawAllFiveTexts()
+    {
+        Hud("Stage1_2");
+        UI ui = Open("Stage1_2");
+        foreach ((string kind, string label, string desc) in new[] { ("win", "WinLabel", "WinDesc"), ("defeat", "DefeatLabel", "DefeatDesc") })
+        {
+            Assert.Equal(Texts(label).OrderBy(t => t), Enumerable.Range(0, 200).Select(i => ui.getLabel(kind)).Distinct().OrderBy(t => t));
+            Assert.Equal(Texts(desc).OrderBy(t => t), Enumerable.Range(0, 200).Select(i => ui.getDesc(kind)).Distinct().OrderBy(t => t));
+        }
+        Assert.Equal("...", ui.getLabel("other"));
+    }
+
+    [Fact]
     public void KilledBossShowsTheWinAndSavesTheStage()
     {
         Hud("Stage1_2", "Stage1_3");

@@ -25,7 +25,7 @@ public class LevelSelectTests : SceneTest
     [Fact]
     public void ArtAndLocksFollowTheGroupReachedAndPremiumShowsEveryIcon()
     {
-        foreach ((int done, string art, int locked, string lockSprite) in new[] { (5, "art2", 7, "lock2"), (10, "art3", 12, "lock3"), (15, "art4", 17, "lock4") })
+        foreach ((int done, string art, int locked, string lockSprite) in new[] { (4, "art1", 6, "lock2"), (5, "art2", 7, "lock2"), (10, "art3", 12, "lock3"), (15, "art4", 17, "lock4") })
         {
             for (int i = 1; i <= done; i++) SaveManager.Instance.isLevelDone[i] = 1;
             LevelsController levels = Open();
