@@ -25,7 +25,7 @@ namespace UnityEngine
         private static readonly List<KeyValuePair<Object, float>> delayedDestroys = new List<KeyValuePair<Object, float>>();
         private static readonly List<Object> frameDestroys = new List<Object>();
         private static readonly HashSet<long> touching = new HashSet<long>();
-        private static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        private static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         private static readonly List<AsyncOperation> pendingLoads = new List<AsyncOperation>();
         private static string pendingScene;
         private static float fixedTimeLeft;
@@ -315,7 +315,7 @@ namespace UnityEngine
         internal static object Call(MonoBehaviour target, string name, object[] args, bool rethrow)
         {
             int count = args == null ? 0 : args.Length;
-            string key = target.GetType().FullName + "." + name + "/" + count;
+            (Type, string, int) key = (target.GetType(), name, count);
             MethodInfo method;
             if (!methods.TryGetValue(key, out method))
             {

@@ -13,8 +13,7 @@ public class AudioTests : SceneTest
 
     static AudioSource Load(string scene)
     {
-        Engine.LoadScene(scene);
-        Engine.Frame();
+        OpenScene(scene);
         return AudioManager.Instance.GetComponent<AudioSource>();
     }
 

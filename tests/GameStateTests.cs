@@ -11,9 +11,8 @@ public class GameStateTests : SceneTest
     [Fact]
     public void ScoreAddsUpAndALifeLostBelowZeroWipesTheStateAndRunsTheDefeat()
     {
-        Engine.RegisterScene("Stage1_2", () => HudStage());
-        Engine.LoadScene("Stage1_2");
-        Engine.Frame();
+        HudTests.Hud("Stage1_2");
+        OpenScene("Stage1_2");
         GameManager game = GameManager.Instance;
         PlayerPrefs.SetInt("total_score", 100);
 
@@ -106,8 +105,7 @@ public class GameStateTests : SceneTest
         Assert.Equal(1, SaveManager.Instance.isLevelDone[3]);
         Assert.Equal(1, new SaveManager().isLevelDone[3]);
         Engine.RegisterScene("choose_level", () => { Stage(); LevelSelectTests.Levels(); });
-        Engine.LoadScene("choose_level");
-        Engine.Frame();
+        OpenScene("choose_level");
         Assert.True(LevelsController.Instance.LevelsIcons[4].GetComponent<Button>().interactable);
         Assert.False(LevelsController.Instance.LevelsIcons[5].GetComponent<Button>().interactable);
         Assert.Empty(Engine.errors);
@@ -117,8 +115,7 @@ public class GameStateTests : SceneTest
     public void SavedPremiumFlagSetsPremiumAndChangeModeSavesItWithAdsOffAndAFreshState()
     {
         Engine.RegisterScene("Stage1_1", () => HudStage().AdsOn = true);
-        Engine.LoadScene("Stage1_1");
-        Engine.Frame();
+        OpenScene("Stage1_1");
         GameManager game = GameManager.Instance;
         Assert.Equal(ModesManager.GameMode.Free, ModesManager.Instance.gameMode);
         Assert.Equal(2, game.LiveCount);
@@ -142,9 +139,8 @@ public class GameStateTests : SceneTest
     [Fact]
     public void FakeLoadingShowsTheScreenAndStartsTheNextStageAt48Percent()
     {
-        Engine.RegisterScene("Stage1_2", () => HudStage());
-        Engine.LoadScene("Stage1_2");
-        Engine.Frame();
+        HudTests.Hud("Stage1_2");
+        OpenScene("Stage1_2");
         LoadScreen screen = LoadScreen.Instance;
         Assert.False(screen.FonImage.enabled);
 
@@ -163,9 +159,8 @@ public class GameStateTests : SceneTest
     [Fact]
     public void QuittingToTheMenuLoadsChooseLevelAfterTheBar()
     {
-        Engine.RegisterScene("Stage1_2", () => HudStage());
-        Engine.LoadScene("Stage1_2");
-        Engine.Frame();
+        HudTests.Hud("Stage1_2");
+        OpenScene("Stage1_2");
 
         UI.Instance.Exit();
         Assert.True(LoadScreen.Instance.isShowScreen);
@@ -186,8 +181,7 @@ public class GameStateTests : SceneTest
             AdMobPlugin.Instance.visible = false;
             PlayerPrefs.SetInt("PREMIUM", premium);
             Engine.RegisterScene(scene, () => { Stage(); Loading().AdsOn = true; Make("AdMob", "admob"); });
-            Engine.LoadScene(scene);
-            Engine.Frame();
+            OpenScene(scene);
 
             LoadScreen.Instance.ThisIsQuitToMenu = quit;
             LoadScreen.Instance.FakeLoading();
@@ -198,8 +192,7 @@ public class GameStateTests : SceneTest
 
     private static string NextFrom(string scene, Action mode)
     {
-        Engine.LoadScene(scene);
-        Engine.Frame();
+        OpenScene(scene);
         mode();
         GameManager.Instance.LoadNextLevel();
         Engine.Frame();

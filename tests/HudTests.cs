@@ -12,13 +12,6 @@ public class HudTests : SceneTest
         foreach (string scene in scenes) Engine.RegisterScene(scene, () => HudStage());
     }
 
-    static UI Open(string scene)
-    {
-        Engine.LoadScene(scene);
-        Engine.Frame();
-        return UI.Instance;
-    }
-
     static string[] Texts(string key) { return Enumerable.Range(1, 5).Select(i => LanguageManager.Instance.GetTextValue(key + i)).ToArray(); }
 
     static void Escape()
@@ -31,7 +24,7 @@ public class HudTests : SceneTest
     public void HudShowsLivesScoreCaptionAndPausesAndResumes()
     {
         Hud("Stage1_2");
-        UI ui = Open("Stage1_2");
+        UI ui = OpenScene("Stage1_2");
         GameManager.Instance.LiveCount = 1;
         GameManager.Instance.score = 40;
 
@@ -97,7 +90,7 @@ public class HudTests : SceneTest
         int[] unlocking = { 1, 2, 3, 5, 10, 15, 20 };
         for (int level = 1; level <= 20; level++)
         {
-            UI ui = Open(scenes[level - 1]);
+            UI ui = OpenScene(scenes[level - 1]);
             GooglePlay.Instance.unlocked.Clear();
             ui.SetPauseMenu(true, true);
             int k = System.Array.IndexOf(unlocking, level);
@@ -115,7 +108,7 @@ public class HudTests : SceneTest
     public void WinAndDefeatLabelsAndDescriptionsDrawAllFiveTexts()
     {
         Hud("Stage1_2");
-        UI ui = Open("Stage1_2");
+        UI ui = OpenScene("Stage1_2");
         foreach ((string kind, string label, string desc) in new[] { ("win", "WinLabel", "WinDesc"), ("defeat", "DefeatLabel", "DefeatDesc") })
         {
             Assert.Equal(Texts(label).OrderBy(t => t), Enumerable.Range(0, 200).Select(i => ui.getLabel(kind)).Distinct().OrderBy(t => t));
@@ -128,7 +121,7 @@ public class HudTests : SceneTest
     public void KilledBossShowsTheWinAndSavesTheStage()
     {
         Hud("Stage1_2", "Stage1_3");
-        UI ui = Open("Stage1_2");
+        UI ui = OpenScene("Stage1_2");
         HealthScript boss = Enemy(0, 3, hp: 1);
         boss.isBoss = true;
         HoldPointer(0, -3);
@@ -154,7 +147,7 @@ public class HudTests : SceneTest
     public void LosingTheLastLifeShowsTheDefeat()
     {
         Hud("Stage1_2");
-        UI ui = Open("Stage1_2");
+        UI ui = OpenScene("Stage1_2");
         GameManager.Instance.LiveCount = 0;
         GameObject death = GameObject.FindWithTag("PlayerDeath");
         ShotScript shot = Body("Bullet", "Untagged", 0, -3).AddComponent<ShotScript>();

@@ -99,8 +99,7 @@ public class LevelSelectTests : SceneTest
     private static LevelsController Open()
     {
         Engine.RegisterScene("choose_level", () => { Stage(); Levels(); Loading(); });
-        Engine.LoadScene("choose_level");
-        Engine.Frame();
+        OpenScene("choose_level");
         return LevelsController.Instance;
     }
 }

@@ -72,8 +72,7 @@ public class MenuTests : SceneTest
 
     private static string After(Action click)
     {
-        Engine.LoadScene("menu");
-        Engine.Frame();
+        OpenScene("menu");
         click();
         Engine.Frame();
         return Application.loadedLevelName;

@@ -147,6 +147,14 @@ public abstract class SceneTest : IDisposable
         return loading;
     }
 
+    /// <summary>Loads the scene and runs its first frame.</summary>
+    protected static UI OpenScene(string scene)
+    {
+        Engine.LoadScene(scene);
+        Engine.Frame();
+        return UI.Instance;
+    }
+
     /// <summary>Holds the pointer over a world point of the stage's camera view.</summary>
     protected static void HoldPointer(float x, float y)
     {
