@@ -16,10 +16,14 @@ public class levelEndScript : MonoBehaviour {
 			if (colorChange) {
 				// Rises 100 per second and passes 255 after about 2.6 seconds.
 				alpha += 100 * Time.deltaTime;
-				colorChange.color = new Color (255, 255, 255, alpha);
-					if (alpha > 255)
+				colorChange.color = new Color (255, 255, 255, alpha / 255);
+					if (alpha > 255) {
 			    			GameManager.Instance.loadNextLevel ();
-			} else
+						enabled = false;
+					}
+			} else {
 						GameManager.Instance.loadNextLevel ();
+						enabled = false;
+			}
 	}
 }

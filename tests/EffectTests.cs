@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class EffectTests : SceneTest
@@ -66,50 +65,46 @@ public class EffectTests : SceneTest
         Assert.InRange(high, 209.4f, 210.6f);
     }
 
-    /// <summary>Stage 1 with the player, a UI and a load screen that is not showing, so a level can be won.</summary>
-    private static void WinnableStage(Action build)
-    {
-        ShotPrefab("FireShoot1");
-        Engine.RegisterScene("Stage1_1", () =>
-        {
-            Stage();
-            Player();
-            UI ui = Make("UI").AddComponent<UI>();
-            ui.enabled = false;
-            ui.LabelObject = ui.gameObject;
-            ui.LabelText = ui.gameObject.AddComponent<Text>();
-            ui.DescriptionText = Make("Description").AddComponent<Text>();
-            Make("LoadScreen").AddComponent<LoadScreen>().enabled = false;
-            build();
-        });
-        Engine.LoadScene("Stage1_1");
-    }
-
     [Fact]
-    public void LevelEndFadesInThenWinsTheLevel()
+    public void LevelEndFadesInThenWinsOnceAndTheNextStageLoads()
     {
-        WinnableStage(() => Body("LevelEnd").AddComponent<levelEndScript>());
-        SpriteRenderer fade = GameObject.Find("LevelEnd").GetComponent<SpriteRenderer>();
+        HudTests.Hud("Stage1_2", "Stage1_3");
+        UI ui = OpenScene("Stage1_2");
+        SpriteRenderer fade = Body("LevelEnd").GetComponent<SpriteRenderer>();
+        fade.gameObject.AddComponent<levelEndScript>();
 
         Engine.Run(2.5f);
-        Assert.InRange(fade.color.a, 245f, 255f);
+        Assert.InRange(fade.color.a, 0.95f, 1f);
         Assert.True(PlayerScript.Instance.enabled);
-        Assert.Equal(0, PlayerPrefs.GetInt("level_done_1"));
+        Assert.Equal(0, PlayerPrefs.GetInt("level_done_2"));
 
         Engine.Run(0.1f);
         Assert.False(PlayerScript.Instance.enabled);
-        Assert.Equal(1, PlayerPrefs.GetInt("level_done_1"));
-        Assert.NotEmpty(UI.Instance.LabelText.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("level_done_2"));
+        string label = ui.LabelText.text;
+        Engine.Run(0.05f);
+        Assert.Equal(label, ui.LabelText.text);
+        Engine.Run(1f);
+        Assert.True(ui.winSound.isPlaying && Time.timeScale < 0.1f);
+
+        ui.ResumeOrNextlevel();
+        Engine.Run(4f);
+        Assert.Equal("Stage1_3", Application.loadedLevelName);
         Assert.Empty(Engine.errors);
     }
 
     [Fact]
     public void LevelEndWithoutASpriteWinsAtOnce()
     {
-        WinnableStage(() => Make("LevelEnd").AddComponent<levelEndScript>());
+        HudTests.Hud("Stage1_2");
+        UI ui = OpenScene("Stage1_2");
+        Make("LevelEnd").AddComponent<levelEndScript>();
 
         Engine.Frame();
-        Assert.Equal(1, PlayerPrefs.GetInt("level_done_1"));
+        Assert.Equal(1, PlayerPrefs.GetInt("level_done_2"));
+        string label = ui.LabelText.text;
+        Engine.Run(0.05f);
+        Assert.Equal(label, ui.LabelText.text);
     }
 
     [Fact]
