@@ -57,11 +57,11 @@ public class EnemyScript : MonoBehaviour
 				// 30 degrees around 180 where it holds.
 				if(angelToPlayer>-90.99f&&angelToPlayer<90.99f){
 					// shoot left for player
-					if(isLookRight&&angelToPlayer<-40){
+					if(isLookRight&&angelToPlayer>40){
 						Flip ();
 					}
 					// else shot right
-					if(!isLookRight&&angelToPlayer>40){
+					if(!isLookRight&&angelToPlayer<-40){
 						Flip ();
 					}
 				}else{

@@ -92,17 +92,25 @@ public class WeaponTests : SceneTest
         enemy.isLookRight = true;
         GameObject child = Make("Arm", "Untagged", 0, 0, enemy.gameObject);
         child.AddComponent<flipLikeParentScript>();
-        GameObject player = Make("Target", "Player", 1, 2);
+        GameObject player = Make("Target", "Player", -1, 2);
 
-        Engine.Run(0.1f);
-        Assert.True(enemy.isLookRight);
-        Assert.Equal(1f, enemy.transform.localScale.x);
+        foreach (Vector3 at in new[] { new Vector3(-1, 2, 0), new Vector3(2, 1, 0) })
+        {
+            player.transform.position = at;
+            Engine.Run(0.1f);
+            Assert.True(enemy.isLookRight);
+            Assert.Equal(1f, enemy.transform.localScale.x);
+        }
 
-        player.transform.position = new Vector3(2, 1, 0);
+        player.transform.position = new Vector3(-2, 1, 0);
         Engine.Run(0.1f);
         Assert.False(enemy.isLookRight);
         Assert.Equal(-1f, enemy.transform.localScale.x);
         Assert.Equal(1f, child.transform.lossyScale.x);
+
+        player.transform.position = new Vector3(2, 1, 0);
+        Engine.Run(0.1f);
+        Assert.True(enemy.isLookRight);
     }
 
     [Fact]
