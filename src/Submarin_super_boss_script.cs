@@ -33,6 +33,8 @@ public class Submarin_super_boss_script : MonoBehaviour {
 		moveScript=GetComponentInParent<MoveScript>();
 		if(controlWeapon)
 			weapons=GetComponentsInChildren<WeaponScript>();
+		else
+			weapons=new WeaponScript[0];
 		boxCollider=GetComponent<BoxCollider2D>();
 		myRend=GetComponent<SpriteRenderer>();
 		myAnim=GetComponent<Animator>();
@@ -74,6 +76,8 @@ public class Submarin_super_boss_script : MonoBehaviour {
 				{	
 					foreach(WeaponScript weap in weapons)
 					{
+						if(weap != null && weap.CanAttack)
+							weap.Attack(true);
 					}
 					timeToSuperAttackLost=timeToSuperAttack;
 					prepareSuperWeaponLost =prepareSuperWeapon;

@@ -188,6 +188,7 @@ public class BossTests : SceneTest
         {
             Roamer<boss_move_script>, Roamer<miniboss_1_car>, Roamer<ufo_boss_script>, Roamer<truck_super_script>,
             Roamer<submarin_boss_script>, Roamer<Submarin_super_boss_script>, Roamer<ufo_super_script>,
+            () => { GameObject b = Roamer<Submarin_super_boss_script>(); b.GetComponent<Submarin_super_boss_script>().controlWeapon = false; return b; },
         };
         foreach (Func<GameObject> roamer in roamers)
         {
@@ -199,7 +200,8 @@ public class BossTests : SceneTest
             var (directions, states) = Roam(boss);
 
             Assert.Equal(8, directions.Count);
-            if (boss.GetComponent<boss_move_script>() == null) Assert.Matches("s[0-2]", Seen());
+            Submarin_super_boss_script sub = boss.GetComponent<Submarin_super_boss_script>();
+            if (boss.GetComponent<boss_move_script>() == null) Assert.Matches(sub?.controlWeapon == false ? "^$" : "s[0-2]", Seen());
             if (boss.GetComponent<truck_super_script>() != null)
             {
                 Assert.True(Tally.seen.Count >= 2);
@@ -209,6 +211,15 @@ public class BossTests : SceneTest
             {
                 Assert.DoesNotContain(states, s => s.Item1 && s.Item2);
                 Assert.Contains((false, true, true), states);
+            }
+            if (sub?.controlWeapon == true)
+            {
+                sub.timeToSuperAttackLost = -1;
+                Engine.Frame();
+                Tally.seen.Clear();
+                while (sub.timeToSuperAttackLost < 0) Engine.Frame();
+                Engine.Frame();
+                Assert.Equal("s0 s1 s2", Seen());
             }
             if (boss.GetComponent<ufo_super_script>() != null)
             {
