@@ -138,6 +138,7 @@ public class HealthScript : MonoBehaviour {
 
 							string[] weaponList = GameManager.Instance.getWeaponList();
 							// Death resets the player to the first weapon in the list.
+							GameManager.Instance.actualWeapon = weaponList[0];
 							gameObject.GetComponentInChildren<WeaponScript>().setWeapon(weaponList[0]);
 
 							// hp is refilled and the player revived only when addLiveCount reports

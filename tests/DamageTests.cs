@@ -145,9 +145,11 @@ public class DamageTests : SceneTest
         HealthScript ship = Ship();
         Engine.Run(0.05f);
         ship.hp = 1;
+        GameManager.Instance.actualWeapon = "fractionShot";
         Shot(0, -3, 1);
         Engine.Run(0.05f);
         Assert.Equal(10, ship.hp);
+        Assert.Equal(ship.GetComponentInChildren<WeaponScript>().shotName, GameManager.Instance.actualWeapon);
         Assert.Equal(1, GameManager.Instance.LiveCount);
         Assert.Equal(1, PlayerPrefs.GetInt("total_deaths"));
         Engine.Run(1.8f);
