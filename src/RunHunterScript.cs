@@ -3,7 +3,7 @@ using UnityEngine;
 public class RunHunterScript : MonoBehaviour {
 
 	/// <summary>
-	/// Signed speed factor. It also sets the x limits of the walk.
+	/// Signed speed factor; the walk stays within -moveX..moveX.
 	/// </summary>
 	private float moveToX; //куда будим двигаться.
 	private float standTime;
@@ -23,8 +23,8 @@ public class RunHunterScript : MonoBehaviour {
 
 		if (standTime < 0) {
 			if (transform.localPosition.x != moveX) {
-				if (transform.localPosition.x + moveToX * speed * Time.deltaTime <= moveToX) 
-					if (transform.localPosition.x + moveToX * speed * Time.deltaTime >= -1 * moveToX) {
+				if (transform.localPosition.x + moveToX * speed * Time.deltaTime <= moveX
+					&& transform.localPosition.x + moveToX * speed * Time.deltaTime >= -1 * moveX) {
 						transform.Translate (new Vector3 (moveToX * speed * Time.deltaTime, 0, 0));
 						
 						if (Random.Range (0, 100) == 10) {
@@ -32,8 +32,8 @@ public class RunHunterScript : MonoBehaviour {
 							moveToX = Random.Range (0, moveX * 2) - moveX; //обновляем направление
 						}
 					} else {
-					
-					
+						standTime = Random.Range (0, 2); //время на которое останавливается
+						moveToX = Random.Range (0, moveX * 2) - moveX; //обновляем направление
 					}
 					
 			} else {
@@ -46,8 +46,7 @@ public class RunHunterScript : MonoBehaviour {
 		
 			
 		} else { //stan time >0
-			standTime = Random.Range (0, 2); //время на которое останавливается
-			moveToX = Random.Range (0, moveX * 2) - moveX; //обновляем направление
+			standTime -= Time.deltaTime;
 		}
 	
 

@@ -232,7 +232,7 @@ namespace UnityEngine
             copy.transform.localPosition = source.transform.position;
             copy.transform.localRotation = source.transform.rotation;
             foreach (GameObject go in live.ToArray())
-                if (map.ContainsKey(go)) { toAwake.Remove(go); AwakeObject(go); }
+                if (map.ContainsValue(go)) { toAwake.Remove(go); AwakeObject(go); }
             return map[original];
         }
 

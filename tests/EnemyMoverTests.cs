@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -13,6 +14,9 @@ public class EnemyMoverTests : SceneTest
         hider.AddComponent<HideEnemyScript>();
         Make("Gun", parent: hider).AddComponent<WeaponScript>();
         BoxCollider2D box = hider.GetComponent<BoxCollider2D>();
+        GameObject copy = GameObject.Instantiate(hider);
+        Assert.False(copy.GetComponent<BoxCollider2D>().enabled);
+        GameObject.Destroy(copy);
 
         Engine.Run(2.5f);
         Assert.False(box.enabled);
@@ -39,11 +43,14 @@ public class EnemyMoverTests : SceneTest
         GameObject[] runners = { Body("Soldier", "Enemy", 0, 2), Body("Swimmer", "Enemy", 0, 0), Body("Hunter", "Enemy", 0, -2) };
         runners[0].AddComponent<enemySoldierRunScript>().rangeX = 4;
         runners[1].AddComponent<swim_enemy_script>().rangeX = 4;
-        runners[2].AddComponent<RunHunterScript>().moveX = 2;
+        RunHunterScript hunter = runners[2].AddComponent<RunHunterScript>();
+        hunter.moveX = 2;
+        hunter.speed = 2;
         Make("Gun", parent: runners[1]).AddComponent<WeaponScript>();
         BoxCollider2D swimBox = runners[1].GetComponent<BoxCollider2D>();
         int[] moved = new int[3], stood = new int[3];
         bool swimmerHittable = false;
+        float left = 0, right = 0;
 
         for (int i = 0; i < 1200; i++)
         {
@@ -57,8 +64,11 @@ public class EnemyMoverTests : SceneTest
                 if (r == 1 && x != before[r]) Assert.False(swimBox.enabled);
             }
             swimmerHittable |= swimBox.enabled;
+            left = Math.Min(left, runners[2].transform.position.x);
+            right = Math.Max(right, runners[2].transform.position.x);
         }
-        Assert.All(new[] { moved[0], stood[0], moved[1], stood[1] }, n => Assert.True(n > 60));
+        Assert.All(moved.Concat(stood), n => Assert.True(n > 60));
+        Assert.True(left < -1.5f && right > 1.5f && moved[2] > stood[2]);
         Assert.True(swimmerHittable);
         Assert.True(GameObject.Find("FireShoot1(Clone)").GetComponent<ShotScript>().isEnemyShot);
     }
