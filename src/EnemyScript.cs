@@ -81,6 +81,7 @@ public class EnemyScript : MonoBehaviour
 				// starts over.
 				if (!canReload || (canReload && leftReloadTime <= 0 && leftMagazine > 0)) {
 					// fire
+					bool fired = false;
 					foreach (WeaponScript weapon in weapons)
 					{
 						if (weapon != null)
@@ -92,10 +93,11 @@ public class EnemyScript : MonoBehaviour
 									myAnim.SetTrigger("shot");
 								}
 								weapon.Attack(true);
+								fired = true;
 							}
 						}
 					}
-					if (canReload){
+					if (canReload && fired){
 						leftMagazine--;
 					}
 

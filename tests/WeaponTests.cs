@@ -131,6 +131,16 @@ public class WeaponTests : SceneTest
         Assert.Equal(0, Take("Bullet(Clone)"));
         Engine.Run(0.3f);
         Assert.Equal(3, Take("Bullet(Clone)"));
+
+        // A slower weapon still fires the whole magazine: it counts volleys, not frames.
+        GameObject.Destroy(enemy.gameObject);
+        EnemyScript slow = Shooter(0, 0, rate: 0.1f);
+        slow.timeToCanAttack = 0;
+        slow.canReload = true;
+        slow.magazine = 3;
+        slow.reloadTime = 0.5f;
+        Engine.Run(0.8f);
+        Assert.Equal(3, Take("Bullet(Clone)"));
     }
 
     private static WeaponScript Gun(float x, float y)
