@@ -180,9 +180,7 @@ public class AudioManager : MonoBehaviour
             {
                 audioSource.Play();
                 AudioListener.pause = false;
-                // When no volume was saved, this sets full volume and overrides the 0.5 applied
-                // earlier.
-                AudioListener.volume = PlayerPrefs.GetFloat("VolumeLevel", 1);
+                AudioListener.volume = PlayerPrefs.GetFloat("VolumeLevel", 0.5f);
             } else {
                 // Pausing the listener silences all audio, not only the music.
                 AudioListener.pause = true;

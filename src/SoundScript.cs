@@ -27,6 +27,8 @@ public class SoundScript : MonoBehaviour {
 			numArrSound++;
 		if(arrSound3)
 			numArrSound++;
+		if(arrSound4)
+			numArrSound++;
 
 		if(getDamageSound1)
 			numDamageSound++;
@@ -68,8 +70,10 @@ public class SoundScript : MonoBehaviour {
 							audioSource.clip=arrSound1;
 						if(godOfRandom>=1 && godOfRandom<2)
 							audioSource.clip=arrSound2;
-						if(godOfRandom>=2)
+						if(godOfRandom>=2 && godOfRandom<3)
 							audioSource.clip=arrSound3;
+						if(godOfRandom>=3)
+							audioSource.clip=arrSound4;
 						audioSource.Play();
 						// The integer overload gives a wait of 7..19 seconds.
 						timeToArr=Random.Range(7,20);

@@ -44,7 +44,7 @@ public class SystemFunction : MonoBehaviour
 
 	public void StopTime()
 	{
-		Time.timeScale=Time.deltaTime;
+		Time.timeScale=0;
 	}
 	
 	public void PlayTime()

@@ -25,6 +25,7 @@ public class VideoController : MonoBehaviour
 	private float VideoTime5;
 	private Animator anim;
 	private int SkipTimer;
+	private bool SkipTap;
 	private int DialogNumber;
 	// Instance
 	private static VideoController myInstance;
@@ -131,6 +132,12 @@ public class VideoController : MonoBehaviour
 		}
 	}
 
+	// A tap is kept from the frame it happens in until the next fixed step reads it.
+	void Update()
+	{
+		if(Input.GetMouseButtonUp(0)) SkipTap = true;
+	}
+
 	// ==========================================================================================
 	// ------------------------------------ FIXED UPDATE ----------------------------------------
 	// ==========================================================================================
@@ -161,7 +168,7 @@ public class VideoController : MonoBehaviour
 
 			// SkipTimer first ticks 1 s after VideoPlay and then once per second. Passing > 2
 			// needs three ticks, about 3 s.
-			if(Input.GetMouseButtonUp(0) && SkipTimer >2) { // Allow skip video after 2 seconds
+			if(SkipTap && SkipTimer >2) { // Allow skip video after 2 seconds
 				// Остановка музыки
 				if( GameObject.FindGameObjectWithTag("AudioManager")) {
 					GameObject.FindGameObjectWithTag("AudioManager").GetComponent<AudioSource>().Stop();
@@ -170,6 +177,7 @@ public class VideoController : MonoBehaviour
 				EndVideoVoid();
 			}
 		}
+		SkipTap = false;
 	}
 
 	void SkipVoid()

@@ -23,7 +23,7 @@ public class centrifugeShotScript : MonoBehaviour {
 		
 		transform.Rotate(new Vector3(0,0,10));
 		
-		if (angle > 360)
+		if (angle > Mathf.PI * 2)
 		{
 			angle = 0;
 		}

@@ -101,6 +101,7 @@ public class enemySoldierRunScript : MonoBehaviour {
 				
 				if (legsAnim)
 				legsAnim.SetFloat ("velo", Mathf.Abs (oldPos.x - transform.localPosition.x));
+				oldPos = transform.localPosition;
 
 			}
 		

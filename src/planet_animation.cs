@@ -81,7 +81,7 @@ public class planet_animation : MonoBehaviour
 							case 2:
 							if(myAnim){myAnim.SetTrigger("eyes");};
 							if(audioSource){
-								audioSource.clip = clip1;
+								audioSource.clip = clip2;
 								audioSource.Play();
 							}
 							break;
@@ -89,7 +89,7 @@ public class planet_animation : MonoBehaviour
 							case 3:
 							if(myAnim){myAnim.SetTrigger("tent");};
 							if(audioSource){
-								audioSource.clip = clip1;
+								audioSource.clip = clip3;
 								audioSource.Play();
 							}
 							break;
@@ -97,7 +97,7 @@ public class planet_animation : MonoBehaviour
 							case 4:
 							if(myAnim){myAnim.SetTrigger("body");};
 							if(audioSource){
-								audioSource.clip = clip1;
+								audioSource.clip = clip4;
 								audioSource.Play();
 							}
 							break;

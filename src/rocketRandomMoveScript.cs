@@ -27,8 +27,7 @@ public class rocketRandomMoveScript : MonoBehaviour
         move_velocity *= Time.deltaTime;
         transform.Translate(move_velocity);
 
-        // Added once per frame, not per second, so speed growth depends on frame rate.
-        speed += acceleration;
+        speed += acceleration * Time.deltaTime;
 
         transform.Rotate(new Vector3(0, 0, rotateAngle));
         if (timeToChangeAngle > 0)

@@ -34,7 +34,7 @@ public class AudioTests : SceneTest
         AudioManager music = AudioManager.Instance;
         Assert.Equal("SongGame7", source.clip.name);
         Assert.True(source.isPlaying);
-        Assert.Equal(1f, AudioListener.volume);
+        Assert.Equal(0.5f, AudioListener.volume);
 
         music.scrollbar.value = 0.3f;
         music.changeAudioLevel();
@@ -79,9 +79,10 @@ public class AudioTests : SceneTest
         AudioListener.volume = 0.9f;
         Engine.Run(0.5f);
         Assert.Equal(0.9f, AudioListener.volume);
-        UI.Instance.Pause();
+        UI.Instance.SetPauseMenu(true, false);
         Engine.Run(2f);
         Assert.Equal(0.3f, AudioListener.volume);
+        Assert.Equal(0f, Time.timeScale);
     }
 
     [Fact]
@@ -130,7 +131,7 @@ public class AudioTests : SceneTest
         Assert.All(starts, n => Assert.True(n >= 2));
         foreach (AudioSource s in sources) s.GetComponent<SoundScript>().playGetDamageSound();
         names.UnionWith(sources.Select(s => s.clip.name));
-        Assert.Equal(6, names.Count);
+        Assert.Equal(7, names.Count);
         Engine.Frame();
         sources[0].GetComponent<SoundScript>().playGetDamageSound();
         Assert.True(sources[0].time > 0);

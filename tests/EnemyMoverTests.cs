@@ -107,7 +107,7 @@ public class EnemyMoverTests : SceneTest
             if (i == 1) Assert.Equal(new Vector2(0, -10), frog.GetComponent<Rigidbody2D>().velocity);
             if (i == 60)
             {
-                Assert.Equal(7f, rocket.speed.y, 3);
+                Assert.Equal(1.1f, rocket.speed.y, 3);
                 Assert.Equal(2f, ufo.timeToStart, 2);
                 Assert.Equal(3f, farUfo.timeToStart);
             }

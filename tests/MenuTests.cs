@@ -56,7 +56,7 @@ public class MenuTests : SceneTest
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
 
         system.StopTime();
-        Assert.Equal(Time.deltaTime, Time.timeScale);
+        Assert.Equal(0f, Time.timeScale);
         system.PlayTime();
         Assert.Equal(1f, Time.timeScale);
 

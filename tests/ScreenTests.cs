@@ -27,11 +27,8 @@ public class ScreenTests : SceneTest
 
     static void Click()
     {
-        for (int i = 0; i < 2; i++)
-        {
-            Input.ReleaseMouse();
-            Engine.Frame();
-        }
+        Input.ReleaseMouse();
+        Engine.Run(0.1f);
     }
 
     [Fact]
