@@ -117,11 +117,16 @@ public class WeaponTests : SceneTest
     public void EnemyWaitsItsReloadBeforeEachMagazine()
     {
         Stage();
-        EnemyScript enemy = Shooter(0, 0);
-        enemy.timeToCanAttack = 0;
-        enemy.canReload = true;
-        enemy.magazine = 3;
-        enemy.reloadTime = 0.5f;
+        EnemyScript Reloading(float rate)
+        {
+            EnemyScript shooter = Shooter(0, 0, rate);
+            shooter.timeToCanAttack = 0;
+            shooter.canReload = true;
+            shooter.magazine = 3;
+            shooter.reloadTime = 0.5f;
+            return shooter;
+        }
+        EnemyScript enemy = Reloading(0.01f);
 
         Engine.Run(0.45f);
         Assert.Equal(0, Take("Bullet(Clone)"));
@@ -134,11 +139,7 @@ public class WeaponTests : SceneTest
 
         // A slower weapon still fires the whole magazine: it counts volleys, not frames.
         GameObject.Destroy(enemy.gameObject);
-        EnemyScript slow = Shooter(0, 0, rate: 0.1f);
-        slow.timeToCanAttack = 0;
-        slow.canReload = true;
-        slow.magazine = 3;
-        slow.reloadTime = 0.5f;
+        Reloading(0.1f);
         Engine.Run(0.8f);
         Assert.Equal(3, Take("Bullet(Clone)"));
     }
