@@ -33,18 +33,18 @@ public class BonusDropScript : MonoBehaviour
             {
                 if (godOfRandomBox == 0)
                 {
-                    Transform bonus = (Transform) Instantiate(healthBox_1);
+                    Transform bonus = Instantiate(healthBox_1);
                     bonus.position = _transform.position;
                 }
                 if (godOfRandomBox == 1)
                 {
-                    Transform bonus = (Transform) Instantiate(healthBox_2);
+                    Transform bonus = Instantiate(healthBox_2);
                     bonus.position = _transform.position;
                 }
 
                 if (godOfRandomBox == 2)
                 {
-                    Transform bonus = (Transform) Instantiate(healthBox_3);
+                    Transform bonus = Instantiate(healthBox_3);
                     bonus.position = _transform.position;
                 }
             }
@@ -58,31 +58,31 @@ public class BonusDropScript : MonoBehaviour
             int godOfRandomBox = UnityEngine.Random.Range(0, 5);
             if (godOfRandomBox == 0)
             {
-                Transform bnous = (Transform) Instantiate(weaponBox_1);
+                Transform bnous = Instantiate(weaponBox_1);
                 bnous.position = _transform.position;
             }
 
             if (godOfRandomBox == 1)
             {
-                Transform bnous = (Transform) Instantiate(weaponBox_2);
+                Transform bnous = Instantiate(weaponBox_2);
                 bnous.position = _transform.position;
             }
 
             if (godOfRandomBox == 2)
             {
-                Transform bnous = (Transform) Instantiate(weaponBox_3);
+                Transform bnous = Instantiate(weaponBox_3);
                 bnous.position = _transform.position;
             }
 
             if (godOfRandomBox == 3)
             {
-                Transform bnous = (Transform) Instantiate(weaponBox_4);
+                Transform bnous = Instantiate(weaponBox_4);
                 bnous.position = _transform.position;
             }
 
             if (godOfRandomBox == 4)
             {
-                Transform bnous = (Transform) Instantiate(weaponBox_5);
+                Transform bnous = Instantiate(weaponBox_5);
                 bnous.position = _transform.position;
             }
         }

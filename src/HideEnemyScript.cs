@@ -23,7 +23,7 @@ public class HideEnemyScript : MonoBehaviour {
 	void Awake () {
 		weapons = GetComponentsInChildren<WeaponScript> ();
 		// Stores the cover spot the enemy slides back to.
-		HidePos = (Vector2)transform.localPosition;
+		HidePos = transform.localPosition;
 		SelfCollider = GetComponent<BoxCollider2D> ();
 		SelfCollider.enabled = false;
 		myAnim = GetComponent<Animator> ();

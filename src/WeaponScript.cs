@@ -157,7 +157,7 @@ public class WeaponScript : MonoBehaviour
 				MoveScript shootMS = trans.gameObject.GetComponent<MoveScript> ();
 				if(shootMS!=null){
 					// A shot that is not rotated travels along the weapon's own up direction.
-					shootMS.direction =  (Vector2)transform.up;
+					shootMS.direction =  transform.up;
 				}
 			}
 

@@ -17,7 +17,7 @@ public class fractionShotScript : MonoBehaviour {
 				
 				// Six shards. The integer overload turns each by -15 to 14 degrees.
 				for (int i=1; i<=6; i++) {
-						Transform shotTransform = Instantiate (fractionShotPrefab) as Transform;
+						Transform shotTransform = Instantiate (fractionShotPrefab);
 			shotTransform.position = transform.position; 
 			
 			float _randAngle = Random.Range (-15, 15); 
