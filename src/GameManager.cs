@@ -289,8 +289,7 @@ internal class GameManager
 			if ((ModesManager.Instance.gameMode == ModesManager.GameMode.Premium) || (premium == 1)) LiveCount = 3;
 		}
 		score = 0;
-        string[] wl = getWeaponList();
-        actualWeapon = wl[0];
+        actualWeapon = getWeaponList()[0];
     }
 
 	/// <summary>
@@ -337,8 +336,7 @@ internal class GameManager
         {
             if (Application.loadedLevelName == levelList[i, 0])
             {
-                string tmpStr = levelList[i, 2];
-                Int32.TryParse(tmpStr, out num);
+                Int32.TryParse(levelList[i, 2], out num);
             }
         }
         return weaponList[num];
@@ -351,8 +349,7 @@ internal class GameManager
         {
             if (Application.loadedLevelName == levelList[i, 0])
             {
-                string tmpStr = levelList[i, 3];
-                Int32.TryParse(tmpStr, out num);
+                Int32.TryParse(levelList[i, 3], out num);
             }
         }
         return bonusList[num];
@@ -373,8 +370,7 @@ internal class GameManager
 
     public int getTotalScore()
     {
-        int returnScore = PlayerPrefs.GetInt("total_score", 0);
-        return returnScore;
+        return PlayerPrefs.GetInt("total_score", 0);
     }
 
     public void addTotalFrags()

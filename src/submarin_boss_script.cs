@@ -101,8 +101,7 @@ public class submarin_boss_script : MonoBehaviour
 
 																// About one frame in 100 the boss stops for 2, 3 or
 																// 4 seconds.
-																int chanceToStopy = Random.Range(0, 100);
-																if (chanceToStopy == 10)
+																if (Random.Range(0, 100) == 10)
 																{ 
 																		if(audioSource){
 																			audioSource.clip = changeClip;

@@ -67,8 +67,7 @@ public class ufo_boss_script : MonoBehaviour
 
 														// About one frame in 100 also turns the boss to a
 														// new direction while it is inside the box.
-														int chanceToLost = Random.Range(0, 100);
-														if (chanceToLost == 10)
+														if (Random.Range(0, 100) == 10)
 														{
 																standTime = Random.Range(2, 5);
 																changeDirection();

@@ -145,8 +145,7 @@ public class ufo_super_script : MonoBehaviour
 												{
 														transform.Translate(new Vector3(moveToX * speed * Time.deltaTime, moveToY * speed * Time.deltaTime, 0));
 
-														int chanceToLost = Random.Range(0, 100);
-														if (chanceToLost == 10)
+														if (Random.Range(0, 100) == 10)
 														{
 																standTime = Random.Range(2, 5);
 																changeDirection();
