@@ -293,7 +293,7 @@ public class LoadScreen : MonoBehaviour
 		// Premium starts at zero with step 4, so 48 is still hit exactly (12 steps).
 		if (ModesManager.Instance.gameMode == ModesManager.GameMode.Premium)
 		{
-			FakePercent = 0X0;
+			FakePercent = 0;
 			FakePercentStep = 4;
 			FakePercentTime = 0.1f;
 		}

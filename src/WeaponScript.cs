@@ -145,10 +145,9 @@ public class WeaponScript : MonoBehaviour
 					Transform target = GameObject.FindGameObjectWithTag("Player").transform;
 					Vector3 moveDirection = target.position - trans.position;
 					if (moveDirection != Vector3.zero) {
-						// 57.29578 converts radians to degrees. Atan2(-x, y) makes 0 point up and
-						// positive angles turn counter-clockwise, so a player straight to the left
-						// gives 90.
-						float angle = Mathf.Atan2(-moveDirection.x, moveDirection.y) * 57.29578f +additionalAngle;
+						// Atan2(-x, y) makes 0 point up and positive angles turn counter-clockwise, so a
+						// player straight to the left gives 90.
+						float angle = Mathf.Atan2(-moveDirection.x, moveDirection.y) * Mathf.Rad2Deg +additionalAngle;
 						trans.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
 					}
 				}catch{
