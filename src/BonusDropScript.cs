@@ -58,32 +58,32 @@ public class BonusDropScript : MonoBehaviour
             int godOfRandomBox = UnityEngine.Random.Range(0, 5);
             if (godOfRandomBox == 0)
             {
-                Transform bnous = Instantiate(weaponBox_1);
-                bnous.position = _transform.position;
+                Transform bonus = Instantiate(weaponBox_1);
+                bonus.position = _transform.position;
             }
 
             if (godOfRandomBox == 1)
             {
-                Transform bnous = Instantiate(weaponBox_2);
-                bnous.position = _transform.position;
+                Transform bonus = Instantiate(weaponBox_2);
+                bonus.position = _transform.position;
             }
 
             if (godOfRandomBox == 2)
             {
-                Transform bnous = Instantiate(weaponBox_3);
-                bnous.position = _transform.position;
+                Transform bonus = Instantiate(weaponBox_3);
+                bonus.position = _transform.position;
             }
 
             if (godOfRandomBox == 3)
             {
-                Transform bnous = Instantiate(weaponBox_4);
-                bnous.position = _transform.position;
+                Transform bonus = Instantiate(weaponBox_4);
+                bonus.position = _transform.position;
             }
 
             if (godOfRandomBox == 4)
             {
-                Transform bnous = Instantiate(weaponBox_5);
-                bnous.position = _transform.position;
+                Transform bonus = Instantiate(weaponBox_5);
+                bonus.position = _transform.position;
             }
         }
     }

@@ -11,13 +11,13 @@ public class Boss_boat_script : MonoBehaviour {
     private WeaponScript[] weapons;
     private HealthScript health;
 
-    private float timeToSpawnSqirrle = 3f;
+    private float timeToSpawnMob = 3f;
     public float timeToAttackPos = 5f;
     private bool onPosition = false;
 
     private bool phase2start = false;
 
-    private float sqirrleSpawnY; 
+    private float mobSpawnY; 
     private GameObject mainCamera;
 
     public GameObject w1;// thanks
@@ -34,7 +34,7 @@ public class Boss_boat_script : MonoBehaviour {
 
         mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         // The spawn height is 2 world units above the top edge of the camera view.
-        sqirrleSpawnY = mainCamera.GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent<Camera> ().pixelHeight, 0)).y + 2f;
+        mobSpawnY = mainCamera.GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent<Camera> ().pixelHeight, 0)).y + 2f;
 
         // Read once, so the phase limits are fractions of the starting hp.
         fullHp = health.getHp ();
@@ -79,14 +79,14 @@ public class Boss_boat_script : MonoBehaviour {
             // s and every weapon fires. From 33 to 59 only w2boss_1 fires, and at 60 or more only
             // w1boss_1 fires.
             if(actualHp < fullHp/3){
-                if(timeToSpawnSqirrle>0){
-                    timeToSpawnSqirrle -= Time.deltaTime;
+                if(timeToSpawnMob>0){
+                    timeToSpawnMob -= Time.deltaTime;
                 }else{
                     // Integer Range excludes the maximum: waits of 2 to 4 seconds, and x from -4
                     // to 3.
-                    timeToSpawnSqirrle = UnityEngine.Random.Range(2,5);
+                    timeToSpawnMob = UnityEngine.Random.Range(2,5);
                     GameObject go = Instantiate (Resources.Load ("fly_rocket_boss")) as GameObject;
-                    go.transform.position = new Vector3(UnityEngine.Random.Range(-4,4),sqirrleSpawnY,0);
+                    go.transform.position = new Vector3(UnityEngine.Random.Range(-4,4),mobSpawnY,0);
                 }
 
                 // fire1

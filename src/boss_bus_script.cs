@@ -13,13 +13,13 @@ public class boss_bus_script : MonoBehaviour {
     private WeaponScript[] weapons;
     private HealthScript health;
 
-    private float timeToSpawnSqirrle = 3f;
+    private float timeToSpawnMob = 3f;
     public float timeToAttackPos = 5f;
     private bool onPosition = false;
 
     private bool phase2start = false;
 
-    private float sqirrleSpawnY; 
+    private float mobSpawnY; 
     private GameObject mainCamera;
 
     public GameObject cannon;// thanks
@@ -35,7 +35,7 @@ public class boss_bus_script : MonoBehaviour {
 
         mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         // The spawn height is 2 world units above the top edge of the camera view.
-        sqirrleSpawnY = mainCamera.GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent<Camera> ().pixelHeight, 0)).y + 2f;
+        mobSpawnY = mainCamera.GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent<Camera> ().pixelHeight, 0)).y + 2f;
 
         // Read once, so the phase limits are fractions of the starting hp.
         fullHp = health.getHp ();
@@ -80,14 +80,14 @@ public class boss_bus_script : MonoBehaviour {
             // Uses integer division. With fullHp 100: below 33 it spawns squirrels and fires
             // w3boss_1, from 33 to 59 it fires w2boss_1, and at 60 or more it fires w1boss_1.
             if(actualHp < fullHp/3){
-                if(timeToSpawnSqirrle>0){
-                    timeToSpawnSqirrle -= Time.deltaTime;
+                if(timeToSpawnMob>0){
+                    timeToSpawnMob -= Time.deltaTime;
                 }else{
                     // Integer Range excludes the maximum, so the next spawn waits 2, 3 or 4
                     // seconds and x is -4 to 3.
-                    timeToSpawnSqirrle = UnityEngine.Random.Range(2,5);
+                    timeToSpawnMob = UnityEngine.Random.Range(2,5);
                     GameObject go = Instantiate (Resources.Load ("fly_squirrel_l2")) as GameObject;
-                    go.transform.position = new Vector3(UnityEngine.Random.Range(-4,4),sqirrleSpawnY,0);
+                    go.transform.position = new Vector3(UnityEngine.Random.Range(-4,4),mobSpawnY,0);
                 }
 
 				foreach(WeaponScript weapon in weapons)

@@ -10,13 +10,13 @@ public class boss_helicopter_script : MonoBehaviour {
     private WeaponScript[] weapons;
     private HealthScript health;
 
-    private float timeToSpawnSqirrle = 3f;
+    private float timeToSpawnMob = 3f;
     public float timeToAttackPos = 5f;
     private bool onPosition = false;
 
     private bool phase2start = false;
 
-    private float sqirrleSpawnY; 
+    private float mobSpawnY; 
     private GameObject mainCamera;
 
     public GameObject w1;// thanks
@@ -33,7 +33,7 @@ public class boss_helicopter_script : MonoBehaviour {
 
         mainCamera = GameObject.FindGameObjectWithTag("MainCamera");
         // The spawn height is 2 world units above the top edge of the camera view.
-        sqirrleSpawnY = mainCamera.GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent<Camera> ().pixelHeight, 0)).y + 2f;
+        mobSpawnY = mainCamera.GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent<Camera> ().pixelHeight, 0)).y + 2f;
 
         // Read once, so the phase limit is half of the starting hp.
         fullHp = health.getHp ();
@@ -81,13 +81,13 @@ public class boss_helicopter_script : MonoBehaviour {
             // hp limit
             if(actualHp < fullHp/2){
                 // drop a helicopter from the sky
-                if(timeToSpawnSqirrle>0){
-                    timeToSpawnSqirrle -= Time.deltaTime;
+                if(timeToSpawnMob>0){
+                    timeToSpawnMob -= Time.deltaTime;
                 }else{
-                    timeToSpawnSqirrle = UnityEngine.Random.Range(2,5);
+                    timeToSpawnMob = UnityEngine.Random.Range(2,5);
                     GameObject go = Instantiate (Resources.Load ("helicopter1")) as GameObject;
                     // Integer Range gives x from -4 to 3.
-                    go.transform.position = new Vector3(UnityEngine.Random.Range(-4,4),sqirrleSpawnY,0);
+                    go.transform.position = new Vector3(UnityEngine.Random.Range(-4,4),mobSpawnY,0);
                 }
 
                 // fire

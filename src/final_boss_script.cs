@@ -12,8 +12,8 @@ public class final_boss_script : MonoBehaviour {
 	private int fullHp = 100;
 	private int actualHp = 100;
 		private bool phase2start = false;
-	private float timeToSpawnSqirrle = 3; //время на спавн белочки деньгомолки
-	private float sqirrleSpawnY;
+	private float timeToSpawnMob = 3; //время на спавн белочки деньгомолки
+	private float mobSpawnY;
 	private GameObject mainCamera;
 	
 	
@@ -35,7 +35,7 @@ public class final_boss_script : MonoBehaviour {
 		health = GetComponentInChildren<HealthScript> ();
 				mainCamera = GameObject.FindGameObjectWithTag ("MainCamera");
 				// Sits 2 units above the top edge of the screen.
-				sqirrleSpawnY = mainCamera.GetComponent <Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent <Camera> ().pixelHeight, 0)).y +2;
+				mobSpawnY = mainCamera.GetComponent <Camera> ().ScreenToWorldPoint (new Vector3 (0, mainCamera.GetComponent <Camera> ().pixelHeight, 0)).y +2;
 				// The health component's value replaces the default of 100.
 				fullHp = health.getHp ();
 		
