@@ -307,12 +307,12 @@ internal class GameManager
 
     public string getLevelName()
     {
-        string rez = string.Empty;
+        string levelName = string.Empty;
         for (int i = 0; i <= countLevel - 1; i++)
         {
-            if (Application.loadedLevelName == levelList[i, 0]) rez = levelList[i, 1];
+            if (Application.loadedLevelName == levelList[i, 0]) levelName = levelList[i, 1];
         }
-        return rez;
+        return levelName;
     }
     
     public float getUpperBorderScreen()
@@ -331,28 +331,28 @@ internal class GameManager
     /// </summary>
     public string[] getWeaponList()
     {
-        int num = 0;
+        int setIndex = 0;
         for (int i = 0; i <= countLevel - 1; i++)
         {
             if (Application.loadedLevelName == levelList[i, 0])
             {
-                Int32.TryParse(levelList[i, 2], out num);
+                Int32.TryParse(levelList[i, 2], out setIndex);
             }
         }
-        return weaponList[num];
+        return weaponList[setIndex];
     }
 
     public string[] getBonusList()
     {
-        int num = 0;
+        int setIndex = 0;
         for (int i = 0; i <= countLevel - 1; i++)
         {
             if (Application.loadedLevelName == levelList[i, 0])
             {
-                Int32.TryParse(levelList[i, 3], out num);
+                Int32.TryParse(levelList[i, 3], out setIndex);
             }
         }
-        return bonusList[num];
+        return bonusList[setIndex];
     }
 
     public void addTotalDeaths()

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HealthBarScript : MonoBehaviour {
 
-	private HealthScript Health;
+	private HealthScript health;
 	private Vector3 scale;
 	private float originalValue;
 	private TextMesh armorText;
@@ -19,10 +19,10 @@ public class HealthBarScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		Health = GetComponentInParent<HealthScript>();
+		health = GetComponentInParent<HealthScript>();
 		// The max hp is taken as whatever hp holds at Start, so the bar treats that value as 100
 		// percent; e.g. hp 250 gives 2.5 hp per percent.
-		countHpToPercent =  Health.hp / 100f;
+		countHpToPercent =  health.hp / 100f;
 		// Starting width divided by 100 is the width of one percent, so a full bar keeps its
 		// authored scale.
 		scaleToPercent = transform.localScale.x / 100;
@@ -39,7 +39,7 @@ public class HealthBarScript : MonoBehaviour {
 		// The left edge is measured before and after rescaling, and the bar is shifted back by the
 		// difference so it shrinks toward its left end.
 		originalValue = GetComponent<Renderer>().bounds.min.x;
-		transform.localScale = new Vector3 ((Health.hp / countHpToPercent) * scaleToPercent, scale.y, scale.z);
+		transform.localScale = new Vector3 ((health.hp / countHpToPercent) * scaleToPercent, scale.y, scale.z);
 		float newValue = GetComponent<Renderer>().bounds.min.x;
 		float move = newValue - originalValue;
 		transform.Translate (new Vector3(-move,0,0));
@@ -49,14 +49,14 @@ public class HealthBarScript : MonoBehaviour {
 		SpriteRenderer mySprite = GetComponent<SpriteRenderer> ();
 		// Goes from green at full health to red at zero; hp above the starting value pushes the
 		// green channel past 1.
-		mySprite.color = new Color(1 - ((Health.hp / countHpToPercent) / 100), (Health.hp / countHpToPercent) / 100, 0f);
+		mySprite.color = new Color(1 - ((health.hp / countHpToPercent) / 100), (health.hp / countHpToPercent) / 100, 0f);
 		armorTextUpdate ();
 	}
 	
 	void armorTextUpdate(){
 		if (armorGameObject) {
 			// Armour icon and number are hidden whenever armour is zero or less.
-			if(Health.getArmor() <= 0){
+			if(health.getArmor() <= 0){
 				armorGameObject.GetComponent<SpriteRenderer>().enabled = false;
 				armorTextGameObject.GetComponent<MeshRenderer>().enabled = false;
 			}else{
@@ -64,7 +64,7 @@ public class HealthBarScript : MonoBehaviour {
 				armorTextGameObject.GetComponent<MeshRenderer>().enabled = true;
 			}
 			if (armorText) {
-				armorText.text = Health.getArmor().ToString();
+				armorText.text = health.getArmor().ToString();
 			}
 		}
 	}

@@ -101,8 +101,8 @@ public class LoadScreen : MonoBehaviour
 	string getTip(string str = "")
 	{
 		// Range with ints excludes the upper bound, so tips 1 to 9 can be picked.
-		int iteration = Random.Range (1,10);
-		switch (iteration)
+		int tipNumber = Random.Range (1,10);
+		switch (tipNumber)
 		{
 		case 1:
 			str = LanguageManager.Instance.GetTextValue("LoadScreenTip1");
@@ -140,10 +140,10 @@ public class LoadScreen : MonoBehaviour
 	public string getLabel(string curLabel)
 	{
 		// Yields 1 to 5, matching the five win and defeat labels.
-		int iteration = Random.Range (1,6);
+		int labelNumber = Random.Range (1,6);
 		if (curLabel == "win")
 		{
-			switch (iteration)
+			switch (labelNumber)
 			{
 			case 1:
 				curLabel = LanguageManager.Instance.GetTextValue("WinLabel1");
@@ -164,7 +164,7 @@ public class LoadScreen : MonoBehaviour
 		}
 		else if (curLabel == "defeat")
 		{
-			switch (iteration)
+			switch (labelNumber)
 			{
 			case 1:
 				curLabel = LanguageManager.Instance.GetTextValue("DefeatLabel1");

@@ -160,9 +160,9 @@ public class WeaponScript : MonoBehaviour
 				}
 			}
 
-			ShotScript sShotPr = trans.gameObject.GetComponent<ShotScript>();
-			if(sShotPr!=null){
-				sShotPr.isEnemyShot = isEnemy;
+			ShotScript shotScript = trans.gameObject.GetComponent<ShotScript>();
+			if(shotScript!=null){
+				shotScript.isEnemyShot = isEnemy;
 			}
 		}
 	}
